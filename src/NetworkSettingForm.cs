@@ -523,8 +523,10 @@ namespace NetworkSwitch
                 this.btNew.PerformClick();
                 return;
             }
-            this.lbSettings.DataSource = this.CurrentNetworkSettingList;
+            // DisplayMember is set before DataSource: set after it, it clears the selection that
+            // DataSource made, without SelectedIndexChanged.
             this.lbSettings.DisplayMember = "Name";
+            this.lbSettings.DataSource = this.CurrentNetworkSettingList;
         }
 
         /// <summary>
@@ -537,31 +539,31 @@ namespace NetworkSwitch
             //设置IP地址
             rbAutoIPtrue.Checked = this.CurrentNetworkAdapter.IsAutoIP;//自动获取IP地址
             rbAutoIPfalse.Checked = !this.CurrentNetworkAdapter.IsAutoIP;//手动设置IP地址
-            this.txtIPAddress.DataBindings.Clear();
+            ClearDataBindings(this.txtIPAddress);
             this.txtIPAddress.DataBindings.Add("Enabled", this.CurrentNetworkAdapter, "IsNotAutoIP");
             this.txtIPAddress.DataBindings.Add("Text", this.CurrentNetworkAdapter, "IPAddress");
-            this.txtSubnetMask.DataBindings.Clear();
+            ClearDataBindings(this.txtSubnetMask);
             this.txtSubnetMask.DataBindings.Add("Enabled", this.CurrentNetworkAdapter, "IsNotAutoIP");
             this.txtSubnetMask.DataBindings.Add("Text", this.CurrentNetworkAdapter, "SubnetMask");
-            this.txtDefaultIPGateway.DataBindings.Clear();
+            ClearDataBindings(this.txtDefaultIPGateway);
             this.txtDefaultIPGateway.DataBindings.Add("Enabled", this.CurrentNetworkAdapter, "IsNotAutoIP");
             this.txtDefaultIPGateway.DataBindings.Add("Text", this.CurrentNetworkAdapter, "DefaultIPGateway");
 
             //DNS设置
             rbIsAutoDNSfalse.Checked = !this.CurrentNetworkAdapter.IsAutoDNS;
             rbIsAutoDNStrue.Checked = this.CurrentNetworkAdapter.IsAutoDNS;
-            this.txtDNSServerAddress.DataBindings.Clear();
+            ClearDataBindings(this.txtDNSServerAddress);
             this.txtDNSServerAddress.DataBindings.Add("Enabled", this.CurrentNetworkAdapter, "IsNotAutoDNS");
             this.txtDNSServerAddress.DataBindings.Add("Text", this.CurrentNetworkAdapter, "DNSAddress");
 
             //代理服务器设置
             rbIEUseProxytrue.Checked = this.CurrentNetworkAdapter.IsUserProxy;
             rbIEUseProxyfalse.Checked = !this.CurrentNetworkAdapter.IsUserProxy;
-            this.txtIEProxy.DataBindings.Clear();
+            ClearDataBindings(this.txtIEProxy);
             this.txtIEProxy.DataBindings.Add("Enabled", this.CurrentNetworkAdapter, "IsUserProxy");
             this.txtIEProxy.DataBindings.Add("Text", this.CurrentNetworkAdapter, "ProxyServerAddress");
 
-            this.tbName.DataBindings.Clear();
+            ClearDataBindings(this.tbName);
             this.tbName.DataBindings.Add("Text", this.CurrentNetworkAdapter, "Name");
             // The snapshot read from the adapter is named "当前网卡配置信息" and leaves the adapter combo
             // box on the user's current choice.
@@ -569,6 +571,20 @@ namespace NetworkSwitch
             {
                 this.cmbNetworkAdapter.SelectedItem = CurrentNetworkAdapter.NetworkAdapterName;
             }
+        }
+
+        /// <summary>
+        /// Clears a control's bindings. A removed binding may stay attached to the control (Mono
+        /// does so) and would then still write the control's value into its old profile on
+        /// validation, so each binding is switched off before it is removed.
+        /// </summary>
+        private static void ClearDataBindings(Control control)
+        {
+            foreach (Binding binding in control.DataBindings)
+            {
+                binding.DataSourceUpdateMode = DataSourceUpdateMode.Never;
+            }
+            control.DataBindings.Clear();
         }
 
         private void rbAutoIPtrue_CheckedChanged(object sender, EventArgs e)
