@@ -517,10 +517,11 @@ namespace NetworkSwitch
             this.CurrentNetworkSettingList = Program.CurrentNetworkSettingList;
             this.cmbNetworkAdapter.DataSource = NetworkHelper.GetAllNetworkAdapter();
             // With no saved profiles, one is created right away, so the editor always has a
-            // CurrentNetworkAdapter to bind.
+            // CurrentNetworkAdapter to bind. The handler is called itself: before the window is
+            // visible, btNew cannot be selected and PerformClick does nothing.
             if (this.CurrentNetworkSettingList.Count == 0)
             {
-                this.btNew.PerformClick();
+                this.btNew_Click(this.btNew, EventArgs.Empty);
                 return;
             }
             // DisplayMember is set before DataSource: set after it, it clears the selection that
@@ -820,6 +821,7 @@ namespace NetworkSwitch
                 e.Graphics.DrawImage(imageList1.Images[0], e.Bounds.X, e.Bounds.Y);
                 e.Graphics.DrawString(CurrentNetworkSettingList[e.Index].Name, e.Font, SystemBrushes.WindowText, rect, strformat);
             }
+            strformat.Dispose();
             e.DrawFocusRectangle();
         }
 
