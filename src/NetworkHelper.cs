@@ -186,10 +186,12 @@ namespace NetworkSwitch
         {
             RegistryKey currKey = Registry.CurrentUser;
             string subKeyName = "Software\\Microsoft\\Windows\\CurrentVersion\\Internet Settings";
-            RegistryKey subKey = currKey.OpenSubKey(subKeyName, true);
-            subKey.SetValue("ProxyEnable", isProxyEnable ? 1 : 0);
-            if (isProxyEnable)
-                subKey.SetValue("ProxyServer", proxyServer);
+            using (RegistryKey subKey = currKey.OpenSubKey(subKeyName, true))
+            {
+                subKey.SetValue("ProxyEnable", isProxyEnable ? 1 : 0);
+                if (isProxyEnable)
+                    subKey.SetValue("ProxyServer", proxyServer);
+            }
 
             InternetSetOption(0, 39, System.IntPtr.Zero, 0);
             InternetSetOption(0, 37, System.IntPtr.Zero, 0);
@@ -202,11 +204,13 @@ namespace NetworkSwitch
         {
             RegistryKey currKey = Registry.CurrentUser;
             string subKeyName = "Software\\Microsoft\\Windows\\CurrentVersion\\Internet Settings";
-            RegistryKey subKey = currKey.OpenSubKey(subKeyName, true);
-            int proxyState = System.Convert.ToInt32(subKey.GetValue("ProxyEnable", 0));
-            if (proxyState == 1)
-                return subKey.GetValue("ProxyServer", "").ToString();
-            return "";
+            using (RegistryKey subKey = currKey.OpenSubKey(subKeyName, true))
+            {
+                int proxyState = System.Convert.ToInt32(subKey.GetValue("ProxyEnable", 0));
+                if (proxyState == 1)
+                    return subKey.GetValue("ProxyServer", "").ToString();
+                return "";
+            }
         }
 
         /// <summary>
