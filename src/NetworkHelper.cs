@@ -106,7 +106,11 @@ namespace NetworkSwitch
             ManagementObject networkAdapter = GetNetworkAdapterByCaption(networkAdapterCaption);
             setting.IPAddress = ((string[])networkAdapter["IPAddress"])[0];
             setting.IsAutoIP = (bool)networkAdapter["DHCPEnabled"];
-            setting.IsAutoDNS = (bool)networkAdapter["DomainDNSRegistrationEnabled"];
+            // DNS servers set by hand are kept in the interface's NameServer value, which is empty
+            // when they come from DHCP.
+            using (RegistryKey tcpip = Registry.LocalMachine.OpenSubKey(
+                "SYSTEM\\CurrentControlSet\\Services\\Tcpip\\Parameters\\Interfaces\\" + networkAdapter["SettingID"]))
+                setting.IsAutoDNS = (tcpip == null) || string.IsNullOrEmpty((string)tcpip.GetValue("NameServer", ""));
             setting.ProxyServerAddress = GetIEProxy();
             setting.IsUserProxy = (setting.ProxyServerAddress == "") ? false : true;
             string[] dns = (string[])networkAdapter["DNSServerSearchOrder"];

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
+using Microsoft.Win32;
 
 namespace System.Management
 {
@@ -73,8 +74,12 @@ namespace System.Management
                     break;
                 case "SetDNSServerSearchOrder":
                     // An empty list leaves the DNS servers to DHCP: the adapter keeps none of its own.
+                    // As on Windows, the list is also kept in the interface's NameServer value.
                     string[] servers = (string[])inParameters["DNSServerSearchOrder"];
                     this["DNSServerSearchOrder"] = (servers.Length == 0) ? null : servers;
+                    using (RegistryKey tcpip = Registry.LocalMachine.CreateSubKey(
+                        "SYSTEM\\CurrentControlSet\\Services\\Tcpip\\Parameters\\Interfaces\\" + this["SettingID"]))
+                        tcpip.SetValue("NameServer", string.Join(",", servers));
                     break;
                 default:
                     throw new NotSupportedException(methodName);

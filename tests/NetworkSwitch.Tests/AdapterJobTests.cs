@@ -57,6 +57,7 @@ namespace NetworkSwitch.Tests
             Assert.Equal("192.0.2.77", now.IPAddress);
             Assert.Equal("255.255.255.128", now.SubnetMask);
             Assert.Equal("192.0.2.126", now.DefaultIPGateway);
+            Assert.False(now.IsAutoDNS);
             Assert.Equal("192.0.2.53;198.51.100.53", now.DNSAddress);
             Assert.True(now.IsUserProxy);
             Assert.Equal("127.0.0.1:8080", now.ProxyServerAddress);
@@ -77,6 +78,7 @@ namespace NetworkSwitch.Tests
 
             NetworkAdapterSetting now = NetworkHelper.GetIPInformation(Ethernet);
             Assert.True(now.IsAutoIP);
+            Assert.True(now.IsAutoDNS);
             Assert.Equal("", now.DNSAddress);
             Assert.False(now.IsUserProxy);
             Assert.Equal("", NetworkHelper.GetIEProxy());
