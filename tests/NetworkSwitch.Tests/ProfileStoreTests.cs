@@ -5,7 +5,7 @@ using Xunit;
 
 namespace NetworkSwitch.Tests
 {
-    public class ProfileStoreTests : JobTest
+    public class ProfileStoreTests : WindowTest
     {
         [Fact]
         public void FirstRunWritesTheDefaultsAndAChangedListReadsBack()

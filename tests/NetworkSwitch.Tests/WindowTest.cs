@@ -13,7 +13,7 @@ namespace NetworkSwitch.Tests
     /// <summary>
     /// Gives each test a folder of its own for Configure.con, and the stand-in's adapters as shipped.
     /// </summary>
-    public abstract class JobTest : IDisposable
+    public abstract class WindowTest : IDisposable
     {
         protected static readonly string AdaptersFile =
             Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Win32_NetworkAdapterConfiguration.xml");
@@ -22,7 +22,7 @@ namespace NetworkSwitch.Tests
         protected DialogResult Reply = DialogResult.OK;
         protected readonly List<string> Boxes = new List<string>();
 
-        protected JobTest()
+        protected WindowTest()
         {
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Adapters.xml"), AdaptersFile, true);
             Directory.CreateDirectory(this.Folder);

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace NetworkSwitch.Tests
 {
-    public class ProfileJobTests : JobTest
+    public class ProfileTests : WindowTest
     {
         [Fact]
         public void SelectingAProfileShowsItsFields()

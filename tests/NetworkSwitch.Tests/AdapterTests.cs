@@ -6,7 +6,7 @@ using Xunit;
 
 namespace NetworkSwitch.Tests
 {
-    public class AdapterJobTests : JobTest
+    public class AdapterTests : WindowTest
     {
         private const string Ethernet = "1,Stand-in Ethernet Adapter";
         private const string Wireless = "2,Stand-in Wireless Adapter";
